@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Clickable {
+    void HandleLeftClick(GameObject o);
+
+    void HandleRightClick(GameObject o);
+}
