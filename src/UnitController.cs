@@ -101,11 +101,34 @@ public class UnitController : MonoBehaviour
 
     public void nextUnit()
     {
-
+        handOver(player, System.Array.IndexOf(FindObjectsOfType<UnitController>(), this));
     }
 
     public void endTurn()
     {
+        foreach (UnitController unit in FindObjectsOfType<UnitController>())
+        {
+            if (unit.player != player)
+            {
+                unit.SetNewTurn();
+            }
+        }
+        handOver(player == Player.Player1 ? Player.Player2 : Player.Player1, -1);
+    }
+
+    void handOver(Player toPlayer, int after) //to toPlayer's next living unit
+    {
+        UnitController[] units = FindObjectsOfType<UnitController>();
+        for (int i = 1; i <= units.Length; i++)
+        {
+            UnitController unit = units[(after + i) % units.Length];
+            if (unit.player == toPlayer && !unit._IamDead)
+            {
+                setMeInActive();
+                unit.setMeActive();
+                return;
+            }
+        }
     }
 
     void updateCameraAngle()
@@ -206,6 +229,7 @@ public class UnitController : MonoBehaviour
     {
         tempUnit.GetComponent<UnitController>().hurtMe(Random.Range(damageMin, damageMax + 1));
         print("atacked" + tempUnit.name);
+        actionPointsCurrent -= attackAPcost; //sets new action point count
         GetComponent<AudioSource>().Play();
     }
 

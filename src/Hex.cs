@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Hex : MonoBehaviour
+{
+    public int x;
+    public int y;
+    public bool isOccupied = false;
+}
