@@ -118,8 +118,8 @@ public static class Physics
         {
             Vector3 m = origin + collider.transform.position * -1;
             float b = Vector3.Dot(m, direction), c = Vector3.Dot(m, m) - collider.radius * collider.radius;
-            float t = -b - MathF.Sqrt(b * b - c);//NaN on a miss
-            if (c > 0 && t >= 0 && t <= maxDistance)
+            float t = -b - MathF.Sqrt(b * b - c);//NaN on a miss, below 0 from inside
+            if (t >= 0 && t <= maxDistance)
             {
                 maxDistance = t;
                 hit.point = origin + direction * t;
