@@ -184,7 +184,8 @@ public class UnitController : MonoBehaviour
 
     void isAttackingPossible(GameObject tempUnit)
     {
-        if (actionPointsCurrent > attackAPcost)
+        UnitController temp = tempUnit.GetComponent<UnitController>();
+        if (actionPointsCurrent > attackAPcost && temp.player != player && !temp._IamDead)
         {
             float distance = Vector3.Distance(this.transform.position, tempUnit.transform.position);
 

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine: only the members this project calls, each doing its small real work.
+// A plain stand-in for the Unity engine: only the members this project calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -143,9 +143,9 @@ public enum KeyCode { Escape }
 
 public static class Input
 {
-    internal static string[] words;//this frame's typed line
+    internal static string[] words;
     public static bool GetKeyDown(KeyCode key) => words[0] == "esc";
-    public static bool GetMouseButtonDown(int button) => button == 0 && words[0] == "click";
+    public static bool GetMouseButtonDown(int button) => words[0] == "click";
     public static float GetAxisRaw(string axisName) => words[0] == "mouse" ? float.Parse(words[axisName == "Mouse X" ? 1 : 2]) : 0;
 }
 
@@ -198,7 +198,7 @@ public static class Resources
     }
 }
 
-public static class PlayerLoop//not Unity's: the player, a frame a typed line
+public static class PlayerLoop//not Unity's: a frame a typed line
 {
     private static HashSet<MonoBehaviour> started = new();
 

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.Object;
 
 // One class: the engine stand-in is static.
 public class GameTests
@@ -15,7 +16,7 @@ public class GameTests
 
     static UnitController Unit(string name) => GameObject.Find(name).GetComponent<UnitController>();
 
-    static Hex Field(int x, int y) => UnityEngine.Object.FindObjectsOfType<Hex>()[y * 4 + x];
+    static Hex Field(int x, int y) => FindObjectsOfType<Hex>()[y * 4 + x];
 
     string Play(params string[] lines) //gives the HUD
     {
@@ -52,8 +53,7 @@ public class GameTests
     {
         UnitController bear = Unit("Bear");
         Play("", "mouse 10 0", "click", "mouse -17 0", "click");
-        Assert.Equal((0, 1, 8), (bear.myPosX, bear.myPosY, bear.actionPointsCurrent));
-        Assert.Equal((false, true), (Field(1, 1).isOccupied, Field(0, 1).isOccupied));
+        Assert.Equal((0, 1, 8, false, true), (bear.myPosX, bear.myPosY, bear.actionPointsCurrent, Field(1, 1).isOccupied, Field(0, 1).isOccupied));
     }
 
     [Fact]
@@ -62,10 +62,10 @@ public class GameTests
         UnitController bear = Unit("Bear"), lin = Unit("Lin");
         Play("", "mouse 10 0", "click", "mouse -10 0", "", "", "click");
         Assert.InRange(lin.hpCurrent, 6, 8);
-        Assert.Equal((5, true), (bear.actionPointsCurrent, bear.GetComponent<AudioSource>().isPlaying));
-        Assert.Equal(lin.transform.position, Assert.Single(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying).transform.position);
+        Assert.Equal(lin.transform.position, Assert.Single(FindObjectsOfType<ParticleSystem>(), p => p.isPlaying).transform.position);
         lin.hurtMe(lin.hpCurrent);
-        Assert.True(lin._IamDead);
+        Play("click", "mouse 31 0", "click"); //dead Lin, own Wolf
+        Assert.Equal((5, true), (bear.actionPointsCurrent, bear.GetComponent<AudioSource>().isPlaying));
     }
 
     [Theory]
